@@ -210,10 +210,9 @@ namespace TORNEVO
                 modTORNEVO.gobjCommDB.psbログ出力("取得パラメータ : " + param[intCNT]);
             }
 
-            // Any command-line argument switches to an unattended run, which expects ten integer
-            // arguments after the program path. With fewer arguments or a non-integer argument,
-            // Convert or the indexing throws.
-            if (param.Length > 1)
+            // Ten integer arguments after the program path switch to an unattended run. A
+            // non-integer among them makes Convert throw.
+            if (param.Length > 10)
             {
                 //自動実行 パラメータ10個 範囲指定
                 gintAutoExec = 1;
@@ -238,7 +237,7 @@ namespace TORNEVO
 
             modTORNEVO.gFrmプリント範囲.ShowDialog();
 
-            // In an unattended run, the dialog returns only after line 1245 has closed this form.
+            // In an unattended run, the dialog returns only after F12 has closed it.
             if (gintAutoExec == 1)
             {
                 Close();
@@ -436,6 +435,7 @@ namespace TORNEVO
 
                     // SENDDATE is written only when the conversion and the send call both return
                     // 0. Orders that fail keep SENDDATE = 0, so the next run selects them again.
+                    iRetUpDate = 0;
                     intRet = SendFax(strFaxInfo);
 
                     if (intRet == 0)
@@ -452,8 +452,6 @@ namespace TORNEVO
                         modTORNEVO.gobjCommDB.psbログ出力ERR_LOG(modTORNEVO.gstrPGMID, "FAXﾌｧｲﾙ 店舗/仕入先 : " + strKEY + "  の作成に失敗しました");
                     }
 
-                    // iRetUpDate is not reset per key, so when a send fails, the update result of
-                    // the previous key is passed through.
                     AddListView(intRet, udtMailInfo, iRetUpDate);
 
 					mFrmプリント範囲.CntFP.mcntFPintPbar[1] = intR - 1;
@@ -670,7 +668,6 @@ namespace TORNEVO
                         // get 1 blank row.
                         while (intB % 4 > 0)
                         {
-                            intGrp = intGrp + 1;
                                     //	'検索
                             findTR = modTORNEVO.gdtbTableMain.Rows.Find(new object[] { intGrp, lngR, 0, lngSIIRE, lngS_DATE, modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"] });
                             if (findTR == null)
@@ -837,7 +834,7 @@ namespace TORNEVO
 			if (My.MyProject.Computer.FileSystem.FileExists(strPATH) == true)   //ﾌｧｲﾙ存在
 			{
 
-				strTelNo = modTORNEVO.gdtbTable.Rows[0]["FAX"].ToString();
+				strTelNo = modTORNEVO.gdtbTable.Rows[0]["FAX_TO"].ToString();
 				strMessage = modTORNEVO.gdtbTable.Rows[0]["SIIRE_NM"].ToString();
 				// The SFD file goes into the StarFax send folder and is named with a timestamp and
 				// the supplier code. The fax number and cover message come from the first row of
@@ -1004,8 +1001,6 @@ namespace TORNEVO
 						return;
 					}
 					mFrmプリント範囲.Close();
-
-					this.Close();
 					break;
 				//--- Fkey3:印刷実行   -----
 				case 3:
@@ -1341,9 +1336,9 @@ namespace TORNEVO
 					}
 					if (gintAutoExec == 1)
 					{
-						// The unattended run closes the main form after execution, whether or not
-						// any rows were found.
-						this.Close();
+						// The unattended run closes the dialog after execution, whether or not any
+						// rows were found, and frmTORNEVO_Shown then closes the main form.
+						mFrmプリント範囲.Close();
 					}
 					break;
 			}
@@ -1938,13 +1933,6 @@ namespace TORNEVO
                 tmpFaxNO= Convert.ToInt32(tempA[iLoop].Substring(8, 8)).ToString();
                 strS_DATE = t2 + tmpFaxNO;
             }
-            ListViewItem myItem = mFrmプリント範囲.ListView1.Items.Add(udtMailInfo.strSiireNM);
-            ListViewItem.ListViewSubItemCollection lvItem = myItem.SubItems;
-            lvItem.Add(udtMailInfo.strTenpoNM);
-            lvItem.Add(strResult2);
-            lvItem.Add(strS_DATE);
-            lvItem.Add(modTORNEVO.gdtbTable.Rows[0]["TANTO"].ToString());
-
             if (intRet != 0)
             {
                 strResult = "  × 失敗";
@@ -1963,6 +1951,13 @@ namespace TORNEVO
                 strResult = "未送信";
                 strResult2 = " ";
             }
+            ListViewItem myItem = mFrmプリント範囲.ListView1.Items.Add(udtMailInfo.strSiireNM);
+            ListViewItem.ListViewSubItemCollection lvItem = myItem.SubItems;
+            lvItem.Add(udtMailInfo.strTenpoNM);
+            lvItem.Add(strResult2);
+            lvItem.Add(strS_DATE);
+            lvItem.Add(modTORNEVO.gdtbTable.Rows[0]["TANTO"].ToString());
+
             lvItem.Add(strResult);
         }
 
