@@ -98,7 +98,7 @@ namespace Oracle.DataAccess.Client
 //  機能      : fncSQL変換
 //  処理説明  : NVL → IFNULL、「and X = B.列(+)」 → FROM の B を LEFT JOIN B ON X = B.列
 //================================================================================
-		public static string fncSQL変換(string strSQL)
+		private static string fncSQL変換(string strSQL)
 		{
 			Dictionary<string, List<string>> dicJoin = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
 
