@@ -84,14 +84,14 @@ namespace TORNEVO
 					txtRange[1].Visible = (intDisp == 2);
 					pnlRange.Controls.Add(txtRange[0]);
 					pnlRange.Controls.Add(txtRange[1]);
-				}
-				if (txtRange != null && intDisp > 0)
-				{
-					Label lblName = new Label();
-					lblName.Text = xmlItem.GetAttribute("Label");
-					lblName.SetBounds(12, intTop + 3, 100, 20);
-					pnlRange.Controls.Add(lblName);
-					intTop = intTop + 28;
+					if (intDisp > 0)
+					{
+						Label lblName = new Label();
+						lblName.Text = xmlItem.GetAttribute("Label");
+						lblName.SetBounds(12, intTop + 3, 100, 20);
+						pnlRange.Controls.Add(lblName);
+						intTop = intTop + 28;
+					}
 				}
 			}
 
@@ -228,18 +228,20 @@ namespace TORNEVO
 	public class CntHP : Panel
 	{
 		public string[] mcntHP_NAME = new string[3];
+		private Font mfntName;
 
 		public CntHP()
 		{
 			this.Dock = DockStyle.Top;
 			this.Height = 36;
 			this.BackColor = Color.Navy;
+			mfntName = new Font(this.Font.FontFamily, 12, FontStyle.Bold);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			e.Graphics.DrawString(string.Join("　　", mcntHP_NAME), new Font(this.Font.FontFamily, 12, FontStyle.Bold), Brushes.White, 10, 8);
+			e.Graphics.DrawString(string.Join("　　", mcntHP_NAME), mfntName, Brushes.White, 10, 8);
 		}
 	}
 
