@@ -190,7 +190,8 @@ namespace TORNEVO
 			if (e.KeyCode >= Keys.F1 && e.KeyCode <= Keys.F12)
 			{
 				e.Handled = true;
-				subFkey_Out(e.KeyCode - Keys.F1 + 1);
+				// 使用不可（Enabled = false）の間はボタンと同じくキーも受けない
+				if (Enabled) subFkey_Out(e.KeyCode - Keys.F1 + 1);
 			}
 			base.OnKeyDown(e);
 		}

@@ -150,8 +150,13 @@ namespace TORNEVO.Tests
 				dlg.gudt項目Data[0].mstrMemo2 = strScript;
 				dlg.CntFP.mbtnF[6].PerformClick();
 				Assert.False(dlg.Enabled);
+				System.Collections.Generic.List<int> lstKey = new System.Collections.Generic.List<int>();
+				dlg.Frmプリント範囲_Out += n => lstKey.Add(n);
+				subKey(dlg, Keys.F12);
 				subWait(() => dlg.Enabled);
 				Assert.True(dlg.Enabled);
+				subKey(dlg, Keys.F12);
+				Assert.Equal(new[] { 12 }, lstKey);
 			});
 		}
 
