@@ -1615,7 +1615,7 @@ namespace TORNEVO
 				strWork2 = mFrmプリント範囲.gudt項目Data[20].mlngInitTo.ToString();
 				if ((mFrmプリント範囲.txt年月日From.Visible && (!mFrmプリント範囲.txt年月日To.Visible)) || (mFrmプリント範囲.txt年月日From.Visible && mFrmプリント範囲.txt年月日To.Visible && (strWork1 == strWork2)))
 				{
-					strSQLD = strSQLD + "  and A.NDATE = " + SqlParam(mFrmプリント範囲.txt年月日From.Text);
+					strSQLD = strSQLD + "  and A.NDATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", "", 1, -1, CompareMethod.Binary));
 				}
 				else if ((mFrmプリント範囲.txt年月日From.Visible && mFrmプリント範囲.txt年月日To.Visible) && ((mFrmプリント範囲.txt年月日From.Text != "0") || (mFrmプリント範囲.txt年月日To.Text != "9999/99/99")))
 				{
@@ -1782,7 +1782,7 @@ namespace TORNEVO
                 strWork2 = mFrmプリント範囲.gudt項目Data[20].mlngInitTo.ToString();
                 if ((mFrmプリント範囲.txt年月日From.Visible && (!mFrmプリント範囲.txt年月日To.Visible)) || (mFrmプリント範囲.txt年月日From.Visible && mFrmプリント範囲.txt年月日To.Visible && (strWork1 == strWork2)))
                 {
-                    strSQLD = strSQLD + "  and A.NDATE = " + SqlParam(mFrmプリント範囲.txt年月日From.Text);
+                    strSQLD = strSQLD + "  and A.NDATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", "", 1, -1, CompareMethod.Binary));
                 }
                 else if ((mFrmプリント範囲.txt年月日From.Visible && mFrmプリント範囲.txt年月日To.Visible) && ((mFrmプリント範囲.txt年月日From.Text != "0") || (mFrmプリント範囲.txt年月日To.Text != "9999/99/99")))
                 {

@@ -120,6 +120,12 @@ namespace TORNEVO.Tests
 				dlg.txt仕入先From.Text = "100";
 				dlg.txt仕入先To.Text = "200";
 				Assert.Equal("501:本店:山田商事:鉛筆:佐藤,503::山田商事::佐藤", F8());
+				// 納品日が From だけ（Disp 1）でも、/ を除いた日付で絞る
+				dlg.txt日付From.Text = "0";
+				dlg.txt日付To.Text = "9999/99/99";
+				dlg.txt年月日To.Visible = false;
+				dlg.txt年月日From.Text = "2026/12/15";
+				Assert.Equal("501:本店:山田商事:鉛筆:佐藤,503::山田商事::佐藤", F8());
 			});
 		}
 
