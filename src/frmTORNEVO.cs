@@ -1303,12 +1303,13 @@ namespace TORNEVO
 						{
 							System.Diagnostics.Process p = new System.Diagnostics.Process();
 							p.StartInfo.FileName = strPATH;
-							p.Start();
 							p.EnableRaisingEvents = true;
-							mFrmプリント範囲.Enabled = false;
                             // The Exited event fires on a thread-pool thread. Proc_Exit therefore
-                            // marshals DispResult to the UI thread through Invoke.
+                            // marshals DispResult to the UI thread through Invoke. It is attached
+                            // before Start, so a program that ends at once still raises it.
                             p.Exited += Proc_Exit;
+							p.Start();
+							mFrmプリント範囲.Enabled = false;
 						}
 					}
 
