@@ -1377,7 +1377,11 @@ namespace TORNEVO
 			if (intData <= 0)
 			{
 				//ALL明細
-				if (modTORNEVO.gobjCommDB.FncGET_MSG(15, 15))
+				if (intData < 0)
+				{
+					mFrmプリント範囲.CntFP.mcntFPstrMsg = "データの取得に失敗しました。";
+				}
+				else if (modTORNEVO.gobjCommDB.FncGET_MSG(15, 15))
 				{
 					mFrmプリント範囲.CntFP.mcntFPstrMsg = modTORNEVO.gobjCommDB.mstrMsg_1;
 				}
@@ -1437,8 +1441,9 @@ namespace TORNEVO
 			}
 			catch (Exception ex)
 			{
-				// On failure only the SQL text is logged, and the caller receives -1.
+				// On failure the SQL text and the error are logged, and the caller receives -1.
 				modTORNEVO.gobjCommDB.psbログ出力ERR(modTORNEVO.gstrPGMID, strSQL);
+				modTORNEVO.gobjCommDB.psbログ出力ERR_LOG(modTORNEVO.gstrPGMID, ex.Message);
 				intRecord = -1;
 			}
 
