@@ -306,7 +306,7 @@ namespace TORNEVO
 
 		/// <summary>
 		/// Per-key data passed from Execute to UpDate_SendDate and AddListView. strSdateDenp uses
-		/// the layout built at line 387.
+		/// the S_DATE + DENP layout built in Execute.
 		/// </summary>
 		private struct MailInfo
 		{
@@ -425,7 +425,7 @@ namespace TORNEVO
 					udtMailInfo.strMailAddr = "";
 					udtMailInfo.strSiireNM = modTORNEVO.gdtbTable.Rows[0]["SIIRE_NM"].ToString();
 					udtMailInfo.strTenpoNM = modTORNEVO.gdtbTable.Rows[0]["TENPO_NM"].ToString();
-					// These offsets undo the padding at line 360: characters 0-4 hold the store
+					// These offsets undo the key's padding above: characters 0-4 hold the store
 					// and characters 5-10 hold the supplier. Converting to int drops the leading
 					// zeros, so "00012000345" gives 12 and 345.
 					udtMailInfo.intTenpo = Convert.ToInt32(strKEY.Substring(0, 5));
@@ -697,7 +697,7 @@ namespace TORNEVO
                         intDenp = Convert.ToInt32(modTORNEVO.gdtbTable.Rows[intCnt]["DENP"]);
                         lngSIIRE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["SIIRE"]);
                         lngS_DATE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"]);
-                        // intNO_save moves to the new NO so that the Find at line 599 no longer
+                        // intNO_save moves to the new NO so that the Find at the top of the loop no longer
                         // matches rows of the previous group.
                         intNO_save = intNO;
                     }
@@ -1858,7 +1858,7 @@ namespace TORNEVO
             {
 
                 // Characters 0-7 are the S_DATE and characters 8-15 are the DENP, in the layout
-                // built at line 387. Going through int strips the padding, so "00001234" becomes
+                // built in Execute. Going through int strips the padding, so "00001234" becomes
                 // "1234" before it goes into the SQL text.
                 strDATE = Convert.ToInt32(strTemp[iloop].Substring(0, 8)).ToString();
                 strDenp = Convert.ToInt32(strTemp[iloop].Substring(8, 8)).ToString();
