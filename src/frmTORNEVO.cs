@@ -1905,39 +1905,32 @@ namespace TORNEVO
 		/// </summary>
 		private void AddListView(int intRet, MailInfo udtMailInfo, int intRetUpDate)
 		{
-			DataRow row;
-			row = modTORNEVO.gdtbTable.Rows[0];
-
-			string strS_DATE;
+			string strDenp;
 			string strResult = "  ○ 成功";
 			string strResult2 = "";
-			strS_DATE = "";
+			strDenp = "";
 
 			// S_DATEとDENPを１つの文字型配列に入力
 			string strSdateDenp = udtMailInfo.strSdateDenp;
 
 			string[] tempA;
-            char[] hayu = new char[1];
-            hayu[0] = '/';
-			tempA = strSdateDenp.Split(hayu);
+			tempA = strSdateDenp.Split('/');
             string tmpDate;
-            string tmpFaxNO;
+            string tmpDenp;
             for (int iLoop = 0; iLoop <= tempA.Length - 2; iLoop++)            //最終の空白帳はカットする
             {
                 if(iLoop>0)
                 {
                     strResult2 += ", ";
-                    strS_DATE += ", ";
+                    strDenp += ", ";
                 }
-                string t1 = strResult2;
                 // The "0000/00/00" format puts slashes into the 8-digit value, so 12345678 is
                 // shown as "1234/56/78". A value with fewer digits is zero-padded first.
                 tmpDate = Convert.ToInt32(tempA[iLoop].Substring(0, 8)).ToString("0000/00/00");
-                strResult2 = t1 + tmpDate;
+                strResult2 = strResult2 + tmpDate;
 
-                string t2 = strS_DATE;
-                tmpFaxNO= Convert.ToInt32(tempA[iLoop].Substring(8, 8)).ToString();
-                strS_DATE = t2 + tmpFaxNO;
+                tmpDenp = Convert.ToInt32(tempA[iLoop].Substring(8, 8)).ToString();
+                strDenp = strDenp + tmpDenp;
             }
             if (intRet != 0)
             {
@@ -1961,7 +1954,7 @@ namespace TORNEVO
             ListViewItem.ListViewSubItemCollection lvItem = myItem.SubItems;
             lvItem.Add(udtMailInfo.strTenpoNM);
             lvItem.Add(strResult2);
-            lvItem.Add(strS_DATE);
+            lvItem.Add(strDenp);
             lvItem.Add(modTORNEVO.gdtbTable.Rows[0]["TANTO"].ToString());
 
             lvItem.Add(strResult);
