@@ -339,7 +339,7 @@ namespace TORNEVO
 		{
 			int intRet;
 			int intR;
-			List<String> hTable;
+			List<String> lstKEY;
 			string strTS;
 			string strTP;
 			string strB;
@@ -366,7 +366,7 @@ namespace TORNEVO
 			mFrmプリント範囲.ListView1.Items.Clear();
 			mFrmプリント範囲.ListView1.ListViewItemSorter = null;
 			//店舗＋仕入先のキーを配列に格納---
-			hTable = new List<string>();
+			lstKEY = new List<string>();
 			strTP = "";
 			strTS = "";
 			strB = "";
@@ -382,20 +382,20 @@ namespace TORNEVO
 				strTP = row["TENPO"].ToString().PadLeft(5, '0') + row["SIIRE"].ToString().PadLeft(6, '0');
 				if (strTS != strTP)
 				{
-					hTable.Add(strTP);
+					lstKEY.Add(strTP);
 				}
 				strTS = strTP;
 			}
 
 			mFrmプリント範囲.CntFP.mcntFPstrMsg = "ＦＡＸデータの作成中です　・・・　";
 			mFrmプリント範囲.CntFP.cntsubFP_Disp(5);
-			mFrmプリント範囲.CntFP.mcntFPintPbar[0] = hTable.Count - 1;
+			mFrmプリント範囲.CntFP.mcntFPintPbar[0] = lstKEY.Count - 1;
 			mFrmプリント範囲.CntFP.cntsubFP_Disp(6);
 			mFrmプリント範囲.CntFP.Refresh();
 			mFrmプリント範囲.CntFP.Refresh();
 
 			intR = 0;
-			foreach (string strKEY in hTable)
+			foreach (string strKEY in lstKEY)
 			{
 				intR = intR + 1;
 				// GetPrintData reloads the shared gdtbTable with only this key's rows. SendFax,
@@ -463,7 +463,7 @@ namespace TORNEVO
 
 			mFrmプリント範囲.CntFP.mcntFPstrMsg = "ＦＡＸデータを作成しました。スターＦＡＸで確認出来ます。";
 			mFrmプリント範囲.CntFP.cntsubFP_Disp(5);
-			mFrmプリント範囲.CntFP.mcntFPintPbar[1] = hTable.Count - 1;
+			mFrmプリント範囲.CntFP.mcntFPintPbar[1] = lstKEY.Count - 1;
 			mFrmプリント範囲.CntFP.cntsubFP_Disp(6);
 			mFrmプリント範囲.CntFP.Refresh();
 
@@ -535,7 +535,7 @@ namespace TORNEVO
 
             long lngSIIRE = 0;
 
-            long lngR;
+            long lngTENPO;
 
             long lngKOSU = 0;
             decimal intUKIN = 0;
@@ -638,7 +638,7 @@ namespace TORNEVO
 
             // Row 0 is read without a count check. Callers reach this only after GetPrintData has
             // returned a count greater than 0.
-            lngR = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[0]["TENPO"]);
+            lngTENPO = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[0]["TENPO"]);
             intDenp = Convert.ToInt32(modTORNEVO.gdtbTable.Rows[0]["DENP"]);
 
             lngSIIRE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[0]["SIIRE"]);
@@ -659,7 +659,7 @@ namespace TORNEVO
              
                     // A change of store, supplier or S_DATE closes the current group. A change of
                     // DENP alone does not, so several slips can share one group of four.
-                    if ((Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]) != lngR) | (Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["SIIRE"]) != lngSIIRE) | (Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"]) != lngS_DATE))
+                    if ((Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]) != lngTENPO) | (Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["SIIRE"]) != lngSIIRE) | (Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"]) != lngS_DATE))
                                 {					//「空」の明細行を挿入
 
                             
@@ -669,7 +669,7 @@ namespace TORNEVO
                         while (intB % 4 > 0)
                         {
                                     //	'検索
-                            findTR = modTORNEVO.gdtbTableMain.Rows.Find(new object[] { intGrp, lngR, 0, lngSIIRE, lngS_DATE, modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"] });
+                            findTR = modTORNEVO.gdtbTableMain.Rows.Find(new object[] { intGrp, lngTENPO, 0, lngSIIRE, lngS_DATE, modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"] });
                             if (findTR == null)
                             {
                                         //''取引先、明細名がNULLのDataRowを作る
@@ -693,7 +693,7 @@ namespace TORNEVO
                             }
                         }
 
-                        lngR = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]);
+                        lngTENPO = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]);
                         intDenp = Convert.ToInt32(modTORNEVO.gdtbTable.Rows[intCnt]["DENP"]);
                         lngSIIRE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["SIIRE"]);
                         lngS_DATE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"]);
@@ -774,7 +774,7 @@ namespace TORNEVO
                     findTR["UKIN_SUM"] = intUKIN;
                 }
 
-                lngR = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]);
+                lngTENPO = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]);
                 intDenp = Convert.ToInt32(modTORNEVO.gdtbTable.Rows[intCnt]["DENP"]);
 
                 lngSIIRE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["SIIRE"]);
@@ -788,7 +788,7 @@ namespace TORNEVO
                 while (modTORNEVO.gdtbTableMain.Rows.Count % 4 > 0)
                 {
                     //	'検索
-                    findTR = modTORNEVO.gdtbTableMain.Rows.Find(new object[] { intNO_save, intGrp, lngR, 0, lngSIIRE, lngS_DATE });
+                    findTR = modTORNEVO.gdtbTableMain.Rows.Find(new object[] { intNO_save, intGrp, lngTENPO, 0, lngSIIRE, lngS_DATE });
                     if (findTR == null)
                     {
                         //''取引先、明細名がNULLのDataRowを作る
@@ -1031,7 +1031,7 @@ namespace TORNEVO
 
 						long lngSIIRE = 0;
 						//Sub
-						long lngR = 0;
+						long lngTENPO = 0;
 						long lngDenp = 0;
 
 						long lngNO_save = 1;
@@ -1113,7 +1113,7 @@ namespace TORNEVO
 						modTORNEVO.gdtbTableMain.Columns.Add("ADDRESS1", typeof(string));
 						modTORNEVO.gdtbTableMain.Columns.Add("ADDRESS2", typeof(string));
 
-						lngR = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[0]["TENPO"]);
+						lngTENPO = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[0]["TENPO"]);
 						lngDenp = Convert.ToInt32(modTORNEVO.gdtbTable.Rows[0]["DENP"]);
 
 						lngSIIRE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[0]["SIIRE"]);
@@ -1131,13 +1131,13 @@ namespace TORNEVO
 
 							if (findTR == null)
 							{
-								if ((Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]) != lngR) | (Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["SIIRE"]) != lngSIIRE) | (Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"]) != lngS_DATE))
+								if ((Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]) != lngTENPO) | (Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["SIIRE"]) != lngSIIRE) | (Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"]) != lngS_DATE))
 								{					//「空」の明細行を挿入
 
 									while (intB % 4 > 0)
 									{
 										//	'検索
-										findTR = modTORNEVO.gdtbTableMain.Rows.Find(new object[] { intNO, intGrp, lngR, 0, lngSIIRE, lngS_DATE});
+										findTR = modTORNEVO.gdtbTableMain.Rows.Find(new object[] { intNO, intGrp, lngTENPO, 0, lngSIIRE, lngS_DATE});
 										if (findTR == null)
 										{
 											//''取引先、明細名がNULLのDataRowを作る
@@ -1162,7 +1162,7 @@ namespace TORNEVO
 
 									}
 
-									lngR = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]);
+									lngTENPO = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]);
 									lngDenp = Convert.ToInt32(modTORNEVO.gdtbTable.Rows[intCnt]["DENP"]);
 									lngSIIRE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["SIIRE"]);
 									lngS_DATE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["S_DATE"]);
@@ -1234,7 +1234,7 @@ namespace TORNEVO
 
 							}
 
-							lngR = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]);
+							lngTENPO = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["TENPO"]);
 							lngDenp = Convert.ToInt32(modTORNEVO.gdtbTable.Rows[intCnt]["DENP"]);
 
 							lngSIIRE = Convert.ToInt64(modTORNEVO.gdtbTable.Rows[intCnt]["SIIRE"]);
@@ -1246,7 +1246,7 @@ namespace TORNEVO
 							while (modTORNEVO.gdtbTableMain.Rows.Count % 4 > 0)
 							{
 								//	'検索
-								DataRow findTR = modTORNEVO.gdtbTableMain.Rows.Find(new object[] {lngNO_save, intGrp, lngR, 0, lngSIIRE, lngS_DATE });
+								DataRow findTR = modTORNEVO.gdtbTableMain.Rows.Find(new object[] {lngNO_save, intGrp, lngTENPO, 0, lngSIIRE, lngS_DATE });
 
 								if (findTR == null)
 								{
