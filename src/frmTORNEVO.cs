@@ -517,7 +517,6 @@ namespace TORNEVO
             DataRow rowSave;
             DataRow findTR;
             string strResFileName;
-            string strTiffFileName;
             Int16 iAngle = 0;
             Int16 iSheetSize = 0;
             Int16 iBackColor = 0;
@@ -815,7 +814,6 @@ namespace TORNEVO
             }
 
             //--- レポート作成 ---
-            rpt = null;
             rpt = new rptHacyu();
             rpt.DataSource = modTORNEVO.gdtbTableMain;
         
@@ -840,10 +838,9 @@ namespace TORNEVO
 				// the supplier code. The fax number and cover message come from the first row of
 				// this key.
 				strResFileName = strFilePath + "\\" + DateAndTime.Now.ToString("yyyyMMddHHmmss") + "_" + modTORNEVO.gdtbTable.Rows[0]["SIIRE"] + ".SFD";
-				strTiffFileName = strPATH;
 
                 //フォーマット変換
-				iRetVal = mFrmプリント範囲.AxSfwDoc1.ConvertStarFaxFile(strTiffFileName, strResFileName, iAngle, iSheetSize, iBackColor, iCoverType);
+				iRetVal = mFrmプリント範囲.AxSfwDoc1.ConvertStarFaxFile(strPATH, strResFileName, iAngle, iSheetSize, iBackColor, iCoverType);
 				if (iRetVal == 0)
 				{
                     //FAX送信
@@ -930,13 +927,11 @@ namespace TORNEVO
             objSname.mobjcommDB = modTORNEVO.gobjCommDB;
 
 
-            clsSNAME.mclsSNAME.Data[] ArySName;
-            ArySName = objSname.mudtSNAME;
-            ArySName[0].mintKAISYA = modTORNEVO.gintIni会社;
+            objSname.mudtSNAME[0].mintKAISYA = modTORNEVO.gintIni会社;
             // The three "other name" lookups share one objSname instance, so each lookup
             // overwrites the request fields in element 0 before it calls fncその他名_get.
-            ArySName[0].mintMAIN = 999;
-            ArySName[0].mlngSUB = 20;
+            objSname.mudtSNAME[0].mintMAIN = 999;
+            objSname.mudtSNAME[0].mlngSUB = 20;
 
             if (objSname.fncその他名_get() == true)
             {
@@ -948,25 +943,23 @@ namespace TORNEVO
             }
 
             modTORNEVO.gintAddrType = 0;
-            clsSNAME.mclsSNAME objSname2 = objSname;
-            objSname2.mudtSNAME[0].mintKAISYA = modTORNEVO.gintIni会社;
-            objSname2.mudtSNAME[0].mintMAIN = 999;
-            objSname2.mudtSNAME[0].mlngSUB = 69;
+            objSname.mudtSNAME[0].mintKAISYA = modTORNEVO.gintIni会社;
+            objSname.mudtSNAME[0].mintMAIN = 999;
+            objSname.mudtSNAME[0].mlngSUB = 69;
 
-            if (objSname2.fncその他名_get() == true)
+            if (objSname.fncその他名_get() == true)
             {
-                modTORNEVO.gintAddrType = Convert.ToInt32(objSname2.mudtSNAME[0].mdecVALUE1);
+                modTORNEVO.gintAddrType = Convert.ToInt32(objSname.mudtSNAME[0].mdecVALUE1);
             }
 
             modTORNEVO.gintAddrSiire = 0;
-            clsSNAME.mclsSNAME objSname3 = objSname;
-            objSname3.mudtSNAME[0].mintKAISYA = modTORNEVO.gintIni会社;
-            objSname3.mudtSNAME[0].mintMAIN = 999;
-            objSname3.mudtSNAME[0].mlngSUB = 86;
+            objSname.mudtSNAME[0].mintKAISYA = modTORNEVO.gintIni会社;
+            objSname.mudtSNAME[0].mintMAIN = 999;
+            objSname.mudtSNAME[0].mlngSUB = 86;
 
-            if (objSname3.fncその他名_get() == true)
+            if (objSname.fncその他名_get() == true)
             {
-                modTORNEVO.gintAddrSiire = Convert.ToInt32(objSname3.mudtSNAME[0].mdecVALUE1);
+                modTORNEVO.gintAddrSiire = Convert.ToInt32(objSname.mudtSNAME[0].mdecVALUE1);
             }
             // The delegate is copied to a local first, so a handler removed between the check and
             // the call cannot leave a null call.
@@ -1274,8 +1267,7 @@ namespace TORNEVO
 						}
 
 						//--- レポート表示 ---
-                        rptHacyu rpt = null;
-                        rpt = new rptHacyu();
+                        rptHacyu rpt = new rptHacyu();
 						//* set the report's DataSource to a DataTable
 						rpt.DataSource = modTORNEVO.gdtbTableMain;
 						//* set the report's viewer document to its rendering
@@ -1473,7 +1465,6 @@ namespace TORNEVO
 //================================================================================
 		private string MakeSQL(string strTenpoSiire = "")
 		{
-			string strSQL;
 			string strSQLD;
 			strSQLD = "";
 			mlstSqlParam.Clear();
@@ -1659,8 +1650,7 @@ namespace TORNEVO
 			// with the previous one.
 			strSQLD = strSQLD + " ORDER BY TENPO, SIIRE, S_DATE, DENP, GYO ";
 
-			strSQL = strSQLD;
-			return strSQL;
+			return strSQLD;
 		}
 
         /// <summary>
@@ -1669,7 +1659,6 @@ namespace TORNEVO
         /// </summary>
         private string MakeSQL_SIIRE(string strTenpoSiire = "")
         {
-            string strSQL;
             string strSQLD;
             strSQLD = "";
             mlstSqlParam.Clear();
@@ -1798,8 +1787,7 @@ namespace TORNEVO
                 strSQLD += " GROUP BY SIIRE ORDER BY SIIRE ";
             }
 
-            strSQL = strSQLD;
-            return strSQL;
+            return strSQLD;
         }
 
 //================================================================================
