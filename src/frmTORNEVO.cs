@@ -97,21 +97,18 @@ namespace TORNEVO
             {
                 // The setter moves the three handlers from the old dialog to the new one, so
                 // replacing the dialog never leaves a handler attached twice.
-                EventHandler eventHandler = mFrmプリント範囲_Load;
-                frmTemplate.Frmプリント範囲_OutEventHandler eventHandler2 = mFrmプリント範囲_Out;
-                EventHandler eventHandler3 = mFrmプリント範囲_Shown;
                 if (_mFrmプリント範囲 != null)
                 {
-                    _mFrmプリント範囲.Load -= eventHandler;
-                    _mFrmプリント範囲.Frmプリント範囲_Out -= eventHandler2;
-                    _mFrmプリント範囲.Shown -= eventHandler3;
+                    _mFrmプリント範囲.Load -= mFrmプリント範囲_Load;
+                    _mFrmプリント範囲.Frmプリント範囲_Out -= mFrmプリント範囲_Out;
+                    _mFrmプリント範囲.Shown -= mFrmプリント範囲_Shown;
                 }
                 _mFrmプリント範囲 = value;
                 if (_mFrmプリント範囲 != null)
                 {
-                    _mFrmプリント範囲.Load += eventHandler;
-                    _mFrmプリント範囲.Frmプリント範囲_Out += eventHandler2;
-                    _mFrmプリント範囲.Shown += eventHandler3;
+                    _mFrmプリント範囲.Load += mFrmプリント範囲_Load;
+                    _mFrmプリント範囲.Frmプリント範囲_Out += mFrmプリント範囲_Out;
+                    _mFrmプリント範囲.Shown += mFrmプリント範囲_Shown;
                 }
             }
         }
@@ -127,14 +124,11 @@ namespace TORNEVO
 //  機能      : フォーム Loadメソッド
 //  処理説明  : 共通処理の初期処理
 //================================================================================
-		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
 		private void frmTORNEVO_Load(object sender, System.EventArgs e)
 		{
-			int intRtn;
 			int intCNT;
 			string retXml;
 			string strERR_MSG = "";
-			intRtn = 0;
 
 			retXml = Application.StartupPath + "\\INI\\NORVEVEX_FAX発注.xml";
 
@@ -978,9 +972,7 @@ namespace TORNEVO
 //================================================================================
 		public void mFrmプリント範囲_Out(int e)
 		{
-			int intRet;
 			string strERR_MSG = "";
-			intRet = 0;
 
 			switch (e)
 			{
