@@ -1537,11 +1537,11 @@ namespace TORNEVO
 				if ((mFrmプリント範囲.txt日付From.Visible && (!mFrmプリント範囲.txt日付To.Visible)) || (mFrmプリント範囲.txt日付From.Visible && mFrmプリント範囲.txt日付To.Visible && (strWork1 == strWork2)))
 				{
 					// The slashes are removed so that "1234/56/78" compares as 12345678.
-					strSQLD = strSQLD + "  and A.S_DATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付From.Text, "/", "", 1, -1, CompareMethod.Binary));
+					strSQLD = strSQLD + "  and A.S_DATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付From.Text, "/", ""));
 				}
 				else if ((mFrmプリント範囲.txt日付From.Visible && mFrmプリント範囲.txt日付To.Visible) && ((mFrmプリント範囲.txt日付From.Text != "0") || (mFrmプリント範囲.txt日付To.Text != "9999/99/99")))
 				{
-					strSQLD = strSQLD + " and A.S_DATE BETWEEN " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付From.Text, "/", "", 1, -1, CompareMethod.Binary)) + " and " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付To.Text, "/", "", 1, -1, CompareMethod.Binary));
+					strSQLD = strSQLD + " and A.S_DATE BETWEEN " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付From.Text, "/", "")) + " and " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付To.Text, "/", ""));
 				}
 
 				//仕入先
@@ -1604,11 +1604,11 @@ namespace TORNEVO
 				strWork2 = mFrmプリント範囲.gudt項目Data[20].mlngInitTo.ToString();
 				if ((mFrmプリント範囲.txt年月日From.Visible && (!mFrmプリント範囲.txt年月日To.Visible)) || (mFrmプリント範囲.txt年月日From.Visible && mFrmプリント範囲.txt年月日To.Visible && (strWork1 == strWork2)))
 				{
-					strSQLD = strSQLD + "  and A.NDATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", "", 1, -1, CompareMethod.Binary));
+					strSQLD = strSQLD + "  and A.NDATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", ""));
 				}
 				else if ((mFrmプリント範囲.txt年月日From.Visible && mFrmプリント範囲.txt年月日To.Visible) && ((mFrmプリント範囲.txt年月日From.Text != "0") || (mFrmプリント範囲.txt年月日To.Text != "9999/99/99")))
 				{
-					strSQLD = strSQLD + " and A.NDATE BETWEEN " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", "", 1, -1, CompareMethod.Binary)) + " and " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日To.Text, "/", "", 1, -1, CompareMethod.Binary));
+					strSQLD = strSQLD + " and A.NDATE BETWEEN " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", "")) + " and " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日To.Text, "/", ""));
 				}
 
 				//SYOHN
@@ -1702,11 +1702,11 @@ namespace TORNEVO
                 strWork2 = mFrmプリント範囲.gudt項目Data[3].mlngInitTo.ToString();
                 if ((mFrmプリント範囲.txt日付From.Visible && (!mFrmプリント範囲.txt日付To.Visible)) || (mFrmプリント範囲.txt日付From.Visible && mFrmプリント範囲.txt日付To.Visible && (strWork1 == strWork2)))
                 {
-                    strSQLD = strSQLD + "  and A.S_DATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付From.Text, "/", "", 1, -1, CompareMethod.Binary));
+                    strSQLD = strSQLD + "  and A.S_DATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付From.Text, "/", ""));
                 }
                 else if ((mFrmプリント範囲.txt日付From.Visible && mFrmプリント範囲.txt日付To.Visible) && ((mFrmプリント範囲.txt日付From.Text != "0") || (mFrmプリント範囲.txt日付To.Text != "9999/99/99")))
                 {
-                    strSQLD = strSQLD + " and A.S_DATE BETWEEN " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付From.Text, "/", "", 1, -1, CompareMethod.Binary)) + " and " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付To.Text, "/", "", 1, -1, CompareMethod.Binary));
+                    strSQLD = strSQLD + " and A.S_DATE BETWEEN " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付From.Text, "/", "")) + " and " + SqlParam(Strings.Replace(mFrmプリント範囲.txt日付To.Text, "/", ""));
                 }
 
                 //仕入先
@@ -1769,11 +1769,11 @@ namespace TORNEVO
                 strWork2 = mFrmプリント範囲.gudt項目Data[20].mlngInitTo.ToString();
                 if ((mFrmプリント範囲.txt年月日From.Visible && (!mFrmプリント範囲.txt年月日To.Visible)) || (mFrmプリント範囲.txt年月日From.Visible && mFrmプリント範囲.txt年月日To.Visible && (strWork1 == strWork2)))
                 {
-                    strSQLD = strSQLD + "  and A.NDATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", "", 1, -1, CompareMethod.Binary));
+                    strSQLD = strSQLD + "  and A.NDATE = " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", ""));
                 }
                 else if ((mFrmプリント範囲.txt年月日From.Visible && mFrmプリント範囲.txt年月日To.Visible) && ((mFrmプリント範囲.txt年月日From.Text != "0") || (mFrmプリント範囲.txt年月日To.Text != "9999/99/99")))
                 {
-                    strSQLD = strSQLD + " and A.NDATE BETWEEN " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", "", 1, -1, CompareMethod.Binary)) + " and " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日To.Text, "/", "", 1, -1, CompareMethod.Binary));
+                    strSQLD = strSQLD + " and A.NDATE BETWEEN " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日From.Text, "/", "")) + " and " + SqlParam(Strings.Replace(mFrmプリント範囲.txt年月日To.Text, "/", ""));
                 }
 
                 strSQLD += " GROUP BY SIIRE ORDER BY SIIRE ";
