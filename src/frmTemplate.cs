@@ -191,7 +191,10 @@ namespace TORNEVO
 			{
 				e.Handled = true;
 				// 使用不可（Enabled = false）の間はボタンと同じくキーも受けない
-				if (Enabled) subFkey_Out(e.KeyCode - Keys.F1 + 1);
+				if (Enabled)
+				{
+					subFkey_Out(e.KeyCode - Keys.F1 + 1);
+				}
 			}
 			base.OnKeyDown(e);
 		}
